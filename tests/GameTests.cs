@@ -102,7 +102,8 @@ public class GameTests
 		Application.LoadLevel(0);
 		Application.LoadLevel(0);
 		string log = Log(0.1f);
-		Application.LoadLevel(1);
+		Program.Play(6.5f);
+		Assert.NotNull(GameObject.Find("Helicopter"));
 		Assert.Contains("Banner failed to load", log);
 		Assert.Single(Object.FindObjectsOfType(typeof(MoreGamersListener)));
 	}
