@@ -85,11 +85,6 @@ public static class Scenes
 		return level;
 	}
 
-	static UILabel Label (string name, Transform parent)
-	{
-		return Add<UILabel>(name, parent);
-	}
-
 	static HUDControl Control (string type, Transform parent)
 	{
 		HUDControl c = Add<HUDControl>(type, parent);
@@ -122,13 +117,13 @@ public static class Scenes
 		Control("EnginePower", hud);
 		Dashboard dashboard = Add<Dashboard>("Dashboard", hud);
 		Transform panel = dashboard.transform;
-		dashboard.hspeed = Label("HSPD", panel);
-		dashboard.speed = Label("SPD", panel);
-		dashboard.alt = Label("ALT", panel);
-		dashboard.gnd = Label("GND", panel);
-		dashboard.mmts = Label("MMTS", panel);
-		dashboard.fuel = Label("FUEL", panel);
-		dashboard.timer = Label("TIMER", panel);
+		dashboard.hspeed = Add<UILabel>("HSPD", panel);
+		dashboard.speed = Add<UILabel>("SPD", panel);
+		dashboard.alt = Add<UILabel>("ALT", panel);
+		dashboard.gnd = Add<UILabel>("GND", panel);
+		dashboard.mmts = Add<UILabel>("MMTS", panel);
+		dashboard.fuel = Add<UILabel>("FUEL", panel);
+		dashboard.timer = Add<UILabel>("TIMER", panel);
 		dashboard.slider = power.GetComponent<UISlider>();
 		GameObject cameraChange = Add<CameraChange>("CameraChange").gameObject;
 		ButtonMessage cameraButton = Add<ButtonMessage>("CameraButton", hud);
@@ -144,7 +139,7 @@ public static class Scenes
 			button.gameObject.AddComponent<UIButton>();
 			button.gameObject.AddComponent<UISprite>();
 			button.levelNumber = n;
-			button.uiNumber = Label("Number", button.transform);
+			button.uiNumber = Add<UILabel>("Number", button.transform);
 			button.star1 = Make("Star1", button.transform);
 			button.star2 = Make("Star2", button.transform);
 			button.star3 = Make("Star3", button.transform);
@@ -178,7 +173,7 @@ public static class Scenes
 		Engine.Prefab(wreck);
 		effector.crush = wreck.transform;
 		// Re-enabled with the helicopter at each respawn, so it names the level just started.
-		Label("LevelLabel", body.transform).gameObject.AddComponent<LevelLabel>();
+		Add<UILabel>("LevelLabel", body.transform).gameObject.AddComponent<LevelLabel>();
 
 		Box("Ground", null, 0f, 6f, 0f, 200f, 12f, 200f);
 		Box("LakeBed", null, 150f, 2f, 0f, 100f, 4f, 200f);
