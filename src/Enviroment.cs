@@ -55,6 +55,8 @@ public class Enviroment : MonoBehaviour
 	
 	void Update()
     {	
+        // Read once, so that every camera below takes the same crossing.
+        bool wasUnderWater = underWater;
         foreach (Camera cam in Camera.allCameras)
         {
             // UI cameras are left with their own clear settings.
@@ -63,7 +65,7 @@ public class Enviroment : MonoBehaviour
 
             // The strict comparisons mean that at exactly waterLevel neither branch runs and the
             // current state holds.
-            if (Helicopter.main.transform.position.y < waterLevel && !underWater)
+            if (Helicopter.main.transform.position.y < waterLevel && !wasUnderWater)
             {
                 RenderSettings.fogDensity = wFogDensity;
                 RenderSettings.fogColor = wFogColor;
@@ -76,7 +78,7 @@ public class Enviroment : MonoBehaviour
                 underWater = true;
             }
 
-            if (Helicopter.main.transform.position.y > waterLevel && underWater)
+            if (Helicopter.main.transform.position.y > waterLevel && wasUnderWater)
             {
                 RenderSettings.fogDensity = nFogDensity;
                 RenderSettings.fogColor = nFogColor;

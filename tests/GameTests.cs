@@ -214,20 +214,21 @@ public class GameTests
 		Game();
 		Enviroment env = Enviroment.main;
 		Camera ui = GameObject.Find("UICamera").GetComponent<Camera>();
-		Camera first = Camera.allCameras.First(c => c != ui);
+		Camera[] world = Camera.allCameras.Where(c => c != ui).ToArray();
+		Assert.True(world.Length > 1);
 		float drag = heli.rigidbody.drag;
 		Hold(150f, 6f, 0f, 0.1f);
 		Assert.Equal(env.wFogDensity, RenderSettings.fogDensity);
 		Assert.Equal(env.wFogColor, RenderSettings.fogColor);
-		Assert.Equal(CameraClearFlags.SolidColor, first.clearFlags);
-		Assert.Equal(env.wBackgroundColor, first.backgroundColor);
+		Assert.All(world, c => Assert.Equal(CameraClearFlags.SolidColor, c.clearFlags));
+		Assert.All(world, c => Assert.Equal(env.wBackgroundColor, c.backgroundColor));
 		Assert.NotEqual(env.wBackgroundColor, ui.backgroundColor);
 		Assert.Equal(drag * 10f, heli.rigidbody.drag);
 		Assert.Equal(env.light.Evaluate(heli.transform.position.y / env.waterLevel), env.sun.color);
 
 		Hold(150f, 20f, 0f, 0.1f);
 		Assert.Equal(env.nFogDensity, RenderSettings.fogDensity);
-		Assert.Equal(CameraClearFlags.Skybox, first.clearFlags);
+		Assert.All(world, c => Assert.Equal(CameraClearFlags.Skybox, c.clearFlags));
 		Assert.Equal(drag, heli.rigidbody.drag);
 		Assert.Equal(env.sunLight, env.sun.color);
 	}
