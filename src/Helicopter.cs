@@ -225,10 +225,10 @@ public class Helicopter : MonoBehaviour
 		stabilQuaternion.z = 0f;
 		stabilVector = new Vector3(rigidbody.velocity.x, 0f, rigidbody.velocity.z);
 		// The corrector pushes the stick against horizontal drift in the helicopter's yaw frame.
-		// The player's own deflection weakens it, and at full deflection (magnitude 1) it
+		// The player's own deflection weakens it, and at full deflection (magnitude 1 or more) it
 		// vanishes.
 		stabilVector = stabilQuaternion * stabilVector * 0.5f;
-		stabilVector *= 1f - Mathf.Sqrt(keyMap["roll"] * keyMap["roll"] + keyMap["front"] * keyMap["front"]);
+		stabilVector *= 1f - Mathf.Clamp01(Mathf.Sqrt(keyMap["roll"] * keyMap["roll"] + keyMap["front"] * keyMap["front"]));
 		stabilVector = Vector3.ClampMagnitude(stabilVector, 1f);
 		keyMap["roll"] += stabilVector.z;
 		keyMap["front"] -= stabilVector.x;
