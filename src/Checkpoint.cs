@@ -97,8 +97,6 @@ public class Checkpoint : MonoBehaviour
 
 		if(Helicopter.main)
 		{
-			distance = 0;
-			
 			distance = (transform.position - Helicopter.main.transform.position).sqrMagnitude;
 			
 			// Squared distance minus squared radius; a negative value means the helicopter is

@@ -154,7 +154,7 @@ public class Helicopter : MonoBehaviour
 			{
 				// The throttle input 0..1 maps linearly to minPower..maxPower. For example, 0.5
 				// gives 105 with the defaults.
-				power = Mathf.MoveTowards(power, Mathf.Lerp(minPower, maxPower, keyMap["power"]), 1f * Time.fixedDeltaTime / rotorInertion);
+				power = Mathf.MoveTowards(power, Mathf.Lerp(minPower, maxPower, keyMap["power"]), Time.fixedDeltaTime / rotorInertion);
 			}
 			else
 			{

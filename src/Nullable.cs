@@ -5,5 +5,5 @@ using UnityEngine;
 /// </summary>
 public class Nullable
 {
-	public static implicit operator bool ( Nullable o ) { return o != (Nullable)null; }
+	public static implicit operator bool ( Nullable o ) { return o != null; }
 }
