@@ -13,7 +13,7 @@ public class Dashboard : MonoBehaviour
     public UISlider slider;
 
     float lastTime;
-    float zValue;
+    float reading;
 
     void Awake()
     {
@@ -28,19 +28,19 @@ public class Dashboard : MonoBehaviour
 
         lastTime = Time.time;
 
-        // zValue is reused for each reading in turn, so each colour test must follow its own
+        // The one field holds each reading in turn, so each colour test must follow its own
         // assignment.
-        zValue = Helicopter.main.GetHightSpeed();
-        hspeed.text = "HSPD\n" + zValue + "\nkmph";
+        reading = Helicopter.main.GetHightSpeed();
+        hspeed.text = "HSPD\n" + reading + "\nkmph";
         // Red whenever the value lies outside its range: vertical speed outside -50 to 300,
         // altitude outside 5 to 10000.
-        hspeed.color = zValue == Mathf.Clamp(zValue, -50, 300) ? Color.white : Color.red;
+        hspeed.color = reading == Mathf.Clamp(reading, -50, 300) ? Color.white : Color.red;
 
         speed.text = "SPD\n" + Helicopter.main.GetSpeed() + "\nkmph";
 
-        zValue = Helicopter.main.GetAlt();
-        alt.text = "ALT\n" + zValue + "\nm";
-        alt.color = zValue == Mathf.Clamp(zValue, 5, 10000) ? Color.white : Color.red;
+        reading = Helicopter.main.GetAlt();
+        alt.text = "ALT\n" + reading + "\nm";
+        alt.color = reading == Mathf.Clamp(reading, 5, 10000) ? Color.white : Color.red;
 
         mmts.text = "MMTS\n" + Helicopter.main.GetMomentums() + "\nrpm";
 
@@ -54,10 +54,10 @@ public class Dashboard : MonoBehaviour
         }
         else
         {
-            zValue = Mathf.RoundToInt(Helicopter.main.GetFuel());
-            fuel.text = "FUEL\n" + zValue + "\nL";
-            // Red below 200 litres, because Max returns zValue only when it is 200 or more.
-            fuel.color = zValue == Mathf.Max(zValue, 200f) ? Color.white : Color.red;
+            reading = Mathf.RoundToInt(Helicopter.main.GetFuel());
+            fuel.text = "FUEL\n" + reading + "\nL";
+            // Red below 200 litres, because Max returns reading only when it is 200 or more.
+            fuel.color = reading == Mathf.Max(reading, 200f) ? Color.white : Color.red;
 
             timer.text = "TIMER\n" + Missions.main.GetTimer() + "\n";
             timer.color = !Missions.main.IsCriticalTime() ? Color.white : Color.red;

@@ -312,10 +312,10 @@ public class Helicopter : MonoBehaviour
 		fuel = Mathf.Min(fuel, 1f);
 	}
 	
-	public void SetFuel (float ts)
+	public void SetFuel (float amount)
 	{
-		// ts is in fuel units; fuel stores the fraction of tankSize.
-		fuel = ts / tankSize;
+		// amount is in fuel units; fuel stores the fraction of tankSize.
+		fuel = amount / tankSize;
 	}
 	
 	public void SetPower (float p, bool force)
